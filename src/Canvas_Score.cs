@@ -1,0 +1,149 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Canvas_Score : CanvasWindow<Canvas_Score>
+{
+	#region SERIALIZED FIELD
+	#region IMPACT MSG
+	[Space]
+	[Header("Impact Message")]
+	[SerializeField] Animator ANI_ImpactMsg;
+	[SerializeField] Text TXT_ImpactMsg;
+	[SerializeField] Outline OUTLINE_ImpactMsg;
+	[SerializeField] Shadow SHADOW_ImpactMsg;
+	#endregion
+	#region Text
+	[Space]
+	[Header("Score")]
+	[SerializeField] Animator ANI_CurrentScoreUpdate;
+	[SerializeField] Text TXT_BestScore;
+	[SerializeField] Text TXT_CurrentScore;	
+	#endregion
+	#region PAUSE
+	[Space]
+	[Header("Pause")]
+	[SerializeField] Button BTN_Pause;
+	#endregion
+	#region START BUTTON
+	[Space]
+	[Header("Stage Start Btn")]
+	[SerializeField] Animator ANI_StageStart;
+	[SerializeField] Button BTN_StageStart;
+	[SerializeField] Text TXT_StageStartMsg;
+	[SerializeField] GameObject OBJ_StageStartMask;
+	#endregion
+	#endregion
+	#region OTHERS
+	/// <summary>
+	/// Set true by the stage-start button and reset by ShowConfirmMsg; callers poll it to wait for
+	/// the player.
+	/// </summary>
+	[ReadOnly(false)]
+	public bool bBtnStageStartClick;
+	#endregion
+	#region STRING
+	readonly string strPopupOpen = "PopupOpen";
+	readonly string strPopupClose = "PopupClose";
+	readonly string strScoreUpdate = "ScoreUpdate";
+	#endregion
+
+	protected override void Awake()
+	{
+		base.Awake();
+		if (!IsFirst) return;
+
+		BTN_Pause.onClick.AddListener(() =>
+		{
+			MonoSingletone<GM>.inst.InGamePause();
+			MonoSingletone<SM>.inst.PlaySfx_BtnClick();
+		});		
+		BTN_StageStart.onClick.AddListener(OnBtnStageStart);
+		// Hidden first, then the best score text is reset to 0.
+		Hide();
+
+		ResetValue();
+	}
+
+	/// <summary>
+	/// 게임을 새로 시작 할 수 있도록 처리해줌
+	/// </summary>
+	public void ResetValue()
+	{
+		// Only the best score label is reset; the current score text keeps its last value.
+		SetBestScore(0);
+	}
+
+	public override void Show()
+	{
+		base.Show();
+		TXT_ImpactMsg.text = string.Empty;
+		// The stage-start prompt appears only through ShowConfirmMsg.
+		ANI_StageStart.gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// 최고기록 갱신
+	/// </summary>
+	/// <param name="bestScore"></param>
+	public void SetBestScore(int bestScore)
+	{
+		TXT_BestScore.text = "BEST : " + bestScore;
+	}
+
+	public void SetBestScore(string msg)
+	{
+		TXT_BestScore.text = msg;
+	}
+
+	/// <summary>
+	/// 스코어 상승
+	/// </summary>
+	/// <param name="currentScore"></param>
+	public void SetCurrentScore(int currentScore)
+	{
+		TXT_CurrentScore.text = currentScore.ToString();
+		// The trigger fires even when the number is unchanged, so the update animation plays on
+		// every call.
+		ANI_CurrentScoreUpdate.SetTrigger(strScoreUpdate);
+	}
+
+	public void SetCurrentScore(string msg)
+	{
+		TXT_CurrentScore.text = msg;
+		ANI_CurrentScoreUpdate.SetTrigger(strScoreUpdate);
+
+	}
+
+	public void SetImpactMsg(string impactMsg, Color colorText, Color outLineColor)
+	{
+		TXT_ImpactMsg.text = impactMsg;
+		TXT_ImpactMsg.color = colorText;
+		OUTLINE_ImpactMsg.effectColor = outLineColor;
+		// The shadow is not recolored; only the text and outline colors follow the arguments.
+		ANI_ImpactMsg.SetTrigger(strPopupOpen);
+	}
+
+	public void ShowConfirmMsg(string msg)
+	{
+		bBtnStageStartClick = false;
+
+		// The mask blocks other input until 0.5 seconds after the start button is pressed.
+		OBJ_StageStartMask.gameObject.SetActive(true);
+		ANI_StageStart.gameObject.SetActive(true);
+		ANI_StageStart.SetTrigger(strPopupOpen);
+		TXT_StageStartMsg.text = msg;
+	}
+
+	void OnBtnStageStart()
+	{
+		// The flag is set at once, so a waiting caller resumes before the close animation has
+		// finished.
+		bBtnStageStartClick = true;
+		ANI_StageStart.SetTrigger(strPopupClose);
+		InvokeUnScaledTime(0.5f, () =>
+		{
+			OBJ_StageStartMask.gameObject.SetActive(false);
+		});
+		MonoSingletone<SM>.inst.PlaySfx_BtnClick();
+	}
+}

@@ -1,0 +1,70 @@
+using UnityEngine;
+
+public class JalnovexUtil
+{
+
+    /// <summary>
+    /// Returns world-space bottom-left and top-right as (minX, minY, maxX, maxY).
+    /// </summary>
+    public Vector4 GetWorldConner(Camera referenceCamera){
+        Vector3 cal0, cal1;
+        cal0 = referenceCamera.ViewportToWorldPoint(new Vector3(.0f, 0.0f, 0.0f));
+        cal1 = referenceCamera.ViewportToWorldPoint(new Vector3(1f, 1f, 0.0f));
+
+        //world
+        return new Vector4(cal0.x, cal0.y, cal1.x, cal1.y);
+    }
+    /// <summary>
+    /// Same corners ordered top-left then bottom-right: (minX, maxY, maxX, minY).
+    /// </summary>
+    public Vector4 GetWorldConnerRect(Camera referenceCamera){
+        Vector3 cal0, cal1;
+        cal0 = referenceCamera.ViewportToWorldPoint(new Vector3(.0f, 0.0f, 0.0f));
+        cal1 = referenceCamera.ViewportToWorldPoint(new Vector3(1f, 1f, 0.0f));
+
+        //world
+        return new Vector4(cal0.x, cal1.y, cal1.x, cal0.y);
+    }
+
+
+    /// <summary>
+    /// Counts right shifts until n reaches 1, e.g. 8 gives 3, and a non-power such as 10 gives 3
+    /// too; n must be at least 1 or the loop never ends.
+    /// </summary>
+    public static int PowerOf2 (int n) {
+        int pow = 0;
+
+        while (true) {
+            if (n == 1) {
+                break;
+            } else {
+                n = n >> 1;
+                pow++;
+            }
+        }
+        return pow;
+    }
+
+    public static Vector3 ScreenPointToWorld(Camera refCamera, Vector2 mouseScreenPos, float targetHeight) 
+    {
+        var ray = refCamera.ScreenPointToRay(mouseScreenPos);
+        // Distance along the ray to the plane y = targetHeight; a ray with zero y direction has no
+        // such point.
+        float multi = (targetHeight - ray.origin.y) / ray.direction.y;
+        
+        return ray.GetPoint(multi);
+    }
+
+    /// <summary>
+    /// Returns -1 for perspective cameras. Example: width 12 at aspect 0.5 gives 12 / 0.5 / 2 = 12.
+    /// </summary>
+    public static float GetOrthographicSize(Camera refCamera, float screenWorldWidth)
+    {
+        if (refCamera.orthographic == false)
+            return -1;
+
+        float orthographicSize = screenWorldWidth / refCamera.aspect / 2f;
+        return orthographicSize;
+    }
+    
+}
