@@ -157,7 +157,7 @@ public class Canvas_ConfirmWithCaption : CanvasWindow<Canvas_ConfirmWithCaption>
     // ==========================================================================================
     // ==========================================================================================
     #region Show FUNC
-    public void Show(string caption, string msg, string msgA, Action A, string msgB, Action B, string msgC, Action C)
+    public void Show(string caption, string msg, string msgA, Action A, string msgB = null, Action B = null, string msgC = null, Action C = null)
     {
         Text_Caption.text = caption;
         Text_Msg.text = msg;

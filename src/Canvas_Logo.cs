@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using UnityEngine.Assertions;
 
 /// <summary>
 /// 타이틀씬에서 페이드하면서 나오는 화면이 캔버스로 제작되었으나,

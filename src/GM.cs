@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-using UnityEngine.SocialPlatforms.GameCenter;
 
 
 /// <summary>
@@ -203,13 +202,13 @@ public class GM : MonoSingletone<GM>
         // the value after this increment.
         pInfo.excuteCount++;
 
-        // Forced post on launch, so the stored best step reaches the leaderboard even when no
-        // update was flagged.
-        LeaderBoardUpdate(true);
-
         MonoSingletone<SM>.inst.PlayBgm(MonoSingletone<SM>.inst.bgmBackgroudMusic, true);
 
         StartLobbyScene();
+
+        // Forced post on launch, so the stored best step reaches the leaderboard even when no
+        // update was flagged. Started after StartLobbyScene, whose StopAllCoroutines would end it.
+        LeaderBoardUpdate(true);
 
         yield break;
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using UnityEngine.Networking;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.UI;
 using Newtonsoft.Json;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DefineDatas;
-using RDG;
 
 /// <summary>
 /// Item table row, keyed by E_ItemInfo. It depends on the TextInfo table for names, so TextInfo

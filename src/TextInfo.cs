@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DefineDatas;
-using RDG;
 
 /// <summary>
 /// Text table row in Korean and English, keyed by E_TextInfo.

@@ -1,0 +1,297 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Canvas_InGame : CanvasWindow<Canvas_InGame>
+{
+	#region SERIALIZED FIELD
+	#region IMPACT MSG
+	[Space]
+	[Header("Impact Message")]
+	[SerializeField] Animator ANI_ImpactMsg;
+	[SerializeField] Text TXT_ImpactMsg;
+	[SerializeField] Outline OUTLINE_ImpactMsg;
+	[SerializeField] Shadow SHADOW_ImpactMsg;
+	#endregion
+	#region Text
+	[Space]
+	[Header("Score")]
+	[SerializeField] Animator ANI_CurrentScoreUpdate;
+	[SerializeField] Text TXT_BestScore;
+	[SerializeField] Text TXT_CurrentScore;	
+	#endregion
+	#region PAUSE
+	[Space]
+	[Header("Pause")]
+	[SerializeField] Button BTN_Pause;
+	#endregion
+	#region START BUTTON
+	[Space]
+	[Header("Stage Start Btn")]
+	[SerializeField] Animator ANI_StageStart;
+	[SerializeField] Button BTN_StageStart;
+	[SerializeField] Text TXT_StageStartMsg;
+	[SerializeField] GameObject OBJ_StageStartMask;
+	#endregion
+	#region UTIL BUTTON
+	[Space]
+	[Header("Util Btn")]
+	[SerializeField] Button BTN_Speed;
+	[SerializeField] Button BTN_Magnet;
+	#endregion
+	#region SHOP
+	[Space]
+	[Header("Shop Btn")]
+	[SerializeField] Button BTN_Shop;
+	#endregion
+	#region ITEM MSG
+	[Space]
+	[Header("Item Message")]
+	[SerializeField] Text TXT_ItemMsg;
+	#endregion
+	#endregion
+	#region OTHERS
+	/// <summary>
+	/// Set true by the stage-start button and reset by ShowConfirmMsg; callers poll it to wait for
+	/// the player.
+	/// </summary>
+	[ReadOnly(false)]
+	public bool bBtnStageStartClick;
+	#endregion
+	#region STRING
+	readonly string strPopupOpen = "PopupOpen";
+	readonly string strPopupClose = "PopupClose";
+	readonly string strScoreUpdate = "ScoreUpdate";
+	#endregion
+
+	protected override void Awake()
+	{
+		base.Awake();
+		if (!IsFirst) return;
+
+		BTN_Pause.onClick.AddListener(OnButton_Back);
+		BTN_StageStart.onClick.AddListener(OnBtnStageStart);
+		BTN_Speed.onClick.AddListener(() =>
+		{
+			MonoSingletone<GM>.inst.SetupGameSpeed();
+			MonoSingletone<SM>.inst.PlaySfx_BtnClick();
+		});
+		BTN_Magnet.onClick.AddListener(() =>
+		{
+			MonoSingletone<GM>.inst.MagnetBalls();
+			MonoSingletone<SM>.inst.PlaySfx_BtnClick();
+		});
+		BTN_Shop.onClick.AddListener(() =>
+		{
+			MonoSingletone<Canvas_Shop>.inst.Show();
+			MonoSingletone<SM>.inst.PlaySfx_BtnClick();
+		});
+		// Hidden first, then the best score text is reset to 0.
+		Hide();
+
+		ResetValue();
+	}
+
+	/// <summary>
+	/// 게임을 새로 시작 할 수 있도록 처리해줌
+	/// </summary>
+	public void ResetValue()
+	{
+		// Only the best score label is reset; the current score text keeps its last value.
+		SetBestScore(0);
+	}
+
+	public override void Show()
+	{
+		base.Show();
+		TXT_ImpactMsg.text = string.Empty;
+		// The stage-start prompt appears only through ShowConfirmMsg.
+		ANI_StageStart.gameObject.SetActive(false);
+	}
+
+	//
+	// ==========================================================================================
+	// ==========================================================================================
+	#region SHOW IN GAME
+	/// <summary>
+	/// Opens the window for a new game: the shop button on, the speed and magnet buttons off until
+	/// the balls are shot. Every game type uses the same layout.
+	/// </summary>
+	public void Show(E_GameType gameType)
+	{
+		Show();
+		ShowShopButton();
+		UtilButtonSwitch(false);
+	}
+	#endregion
+	//
+	// ==========================================================================================
+	// ==========================================================================================
+
+	/// <summary>
+	/// 최고기록 갱신
+	/// </summary>
+	/// <param name="bestScore"></param>
+	public void SetBestScore(int bestScore)
+	{
+		TXT_BestScore.text = "BEST : " + bestScore;
+	}
+
+	public void SetBestScore(string msg)
+	{
+		TXT_BestScore.text = msg;
+	}
+
+	/// <summary>
+	/// 스코어 상승
+	/// </summary>
+	/// <param name="currentScore"></param>
+	public void SetCurrentScore(int currentScore)
+	{
+		TXT_CurrentScore.text = currentScore.ToString();
+		// The trigger fires even when the number is unchanged, so the update animation plays on
+		// every call.
+		ANI_CurrentScoreUpdate.SetTrigger(strScoreUpdate);
+	}
+
+	public void SetCurrentScore(string msg)
+	{
+		TXT_CurrentScore.text = msg;
+		ANI_CurrentScoreUpdate.SetTrigger(strScoreUpdate);
+
+	}
+
+	//
+	// ==========================================================================================
+	// ==========================================================================================
+	#region SCORE
+	/// <summary>
+	/// The score is the day reached: the current step, and the best step as the best.
+	/// </summary>
+	public void SetScore(PlayerInfo pInfo)
+	{
+		SetCurrentScore(pInfo.CurStep);
+		SetBestScore(pInfo.bestStep);
+	}
+
+	/// <summary>
+	/// Where the floating "+n" of a gained point starts.
+	/// </summary>
+	public Vector3 GetTextScoreWordlPos()
+	{
+		return TXT_CurrentScore.transform.position;
+	}
+	#endregion
+	//
+	// ==========================================================================================
+	// ==========================================================================================
+
+	public void SetImpactMsg(string impactMsg, Color colorText, Color outLineColor)
+	{
+		TXT_ImpactMsg.text = impactMsg;
+		TXT_ImpactMsg.color = colorText;
+		OUTLINE_ImpactMsg.effectColor = outLineColor;
+		// The shadow is not recolored; only the text and outline colors follow the arguments.
+		ANI_ImpactMsg.SetTrigger(strPopupOpen);
+	}
+
+	public void ShowConfirmMsg(string msg)
+	{
+		bBtnStageStartClick = false;
+
+		// The mask blocks other input until 0.5 seconds after the start button is pressed.
+		OBJ_StageStartMask.gameObject.SetActive(true);
+		ANI_StageStart.gameObject.SetActive(true);
+		ANI_StageStart.SetTrigger(strPopupOpen);
+		TXT_StageStartMsg.text = msg;
+	}
+
+	void OnBtnStageStart()
+	{
+		// The flag is set at once, so a waiting caller resumes before the close animation has
+		// finished.
+		bBtnStageStartClick = true;
+		ANI_StageStart.SetTrigger(strPopupClose);
+		InvokeUnScaledTime(0.5f, () =>
+		{
+			OBJ_StageStartMask.gameObject.SetActive(false);
+		});
+		MonoSingletone<SM>.inst.PlaySfx_BtnClick();
+	}
+
+	//
+	// ==========================================================================================
+	// ==========================================================================================
+	#region UTIL BUTTON
+	/// <summary>
+	/// Speed and magnet are only of use while the balls fly: on after a shot, off at the next step.
+	/// </summary>
+	public void UtilButtonSwitch(bool bOn)
+	{
+		BTN_Speed.gameObject.SetActive(bOn);
+		BTN_Magnet.gameObject.SetActive(bOn);
+	}
+	#endregion
+	//
+	// ==========================================================================================
+	// ==========================================================================================
+
+
+	//
+	// ==========================================================================================
+	// ==========================================================================================
+	#region SHOP BUTTON
+	public void ShowShopButton()
+	{
+		BTN_Shop.gameObject.SetActive(true);
+	}
+
+	public void HideShopButton()
+	{
+		BTN_Shop.gameObject.SetActive(false);
+	}
+	#endregion
+	//
+	// ==========================================================================================
+	// ==========================================================================================
+
+
+	//
+	// ==========================================================================================
+	// ==========================================================================================
+	#region ITEM MSG
+	/// <summary>
+	/// Lists the held items, one a line, each with its remaining turns where it has any.
+	/// </summary>
+	public void ItemCheckMessage()
+	{
+		string msg = string.Empty;
+		foreach (ItemMerchandise im in MonoSingletone<GM>.inst.pInfo.myMercahndises)
+		{
+			if (msg != string.Empty) msg += "\n";
+			msg += im.GetItemBuffMessge();
+		}
+		TXT_ItemMsg.text = msg;
+	}
+	#endregion
+	//
+	// ==========================================================================================
+	// ==========================================================================================
+
+
+	//
+	// ==========================================================================================
+	// ==========================================================================================
+	#region EVENT
+	/// <summary>
+	/// The pause button and Escape in game both come here.
+	/// </summary>
+	public void OnButton_Back()
+	{
+		MonoSingletone<GM>.inst.InGamePause();
+		MonoSingletone<SM>.inst.PlaySfx_BtnClick();
+	}
+	#endregion
+	//
+	// ==========================================================================================
+	// ==========================================================================================
+}
