@@ -138,7 +138,7 @@ public class Canvas_Lobby : CanvasWindow<Canvas_Lobby>
 
 	#region ADS
 	/// <summary>
-	/// Plays the click sound and builds dialog strings, but nothing further happens with them here.
+	/// Plays the click sound and asks whether to watch a reward ad, in the dialog the quit prompt uses.
 	/// </summary>
 	void OnButton_AD()
 	{
@@ -149,6 +149,7 @@ public class Canvas_Lobby : CanvasWindow<Canvas_Lobby>
 		// they stand.
 		string strYes = GM.GetGlobalString("안봐요", "Nope!");
 		string strNo = GM.GetGlobalString("좋아요", "Yesh!");
+		MonoSingletone<Canvas_ConfirmNoCaption>.inst.Show(strTitle, strYes, null, strNo, () => MonoSingletone<AdsManager>.inst.ShowRewardVideo(), null, null);
 	}
 	#endregion
 }

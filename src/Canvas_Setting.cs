@@ -122,14 +122,12 @@ public class Canvas_Setting : CanvasWindow<Canvas_Setting>
 		MonoSingletone<SM>.inst.PlaySfx_BtnClick();
 		if (isOn)
 		{
-			// The SFX sprites are assigned the other way round from the BGM ones: on shows
-			// spriteSFXOff.
-			Image_SfxIcon.sprite = spriteSFXOff;
+			Image_SfxIcon.sprite = spriteSFXOn;
 			MonoSingletone<SM>.inst.SwitchSfx(true);
 		}
 		else
 		{
-			Image_SfxIcon.sprite = spriteSFXOn;
+			Image_SfxIcon.sprite = spriteSFXOff;
 			MonoSingletone<SM>.inst.SwitchSfx(false);
 		}
 	}
