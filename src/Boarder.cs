@@ -274,8 +274,8 @@ public class Boarder : MonoSingletone<Boarder>
             starts.Add(new CoordInt(RowCnt + 1, Random.Range(0, ColCnt)));
         }
 
-        // Nothing is ever added to this set, so the wait that follows ends at once and does not
-        // wait for the bolt callbacks.
+        // Each launched bolt is added here and removes itself in its callback, so the wait that
+        // follows lasts until every bolt has landed.
         HashSet<int> hashSet = new();
         for (int i = 0; i < boltCount; i++)
         {
@@ -283,6 +283,7 @@ public class Boarder : MonoSingletone<Boarder>
             if (bolt)
             {
                 int boltIndex = i;
+                hashSet.Add(boltIndex);
                 bolt.Regen(GetCellWorldPos(starts[i]), GetCellWorldPos(dests[i]),20.0f, () => {
                     hashSet.Remove(boltIndex);
                     DamageToBoardItem(dests[boltIndex]);

@@ -218,6 +218,9 @@ public class GM : MonoSingletone<GM>
     {
         SavePlayerData(false);
 
+        // Leaving a game puts the shop's prices back to their first prices.
+        foreach (Canvas_ShopItem shopItem in MonoSingletone<Canvas_Shop>.inst.GetComponentsInChildren<Canvas_ShopItem>(true)) shopItem.Clear();
+
         // Ends any running mode loop, including the in-game Escape loop, before the lobby loop
         // starts. Only one mode coroutine runs at a time.
         StopAllCoroutines();
