@@ -202,7 +202,7 @@ public static class SceneBuilder
 
     /// <summary>Gives each empty serialized field a child named after it that holds the field's type
     /// (a blank sprite or a short silent clip for those assets); nest puts a child under another one.</summary>
-    static T Fill<T>(T c, params (string child, string parent)[] nest) where T : Component
+    public static T Fill<T>(T c, params (string child, string parent)[] nest) where T : Component
     {
         for (Type type = c.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
             foreach (FieldInfo f in type.GetFields(Fields))
