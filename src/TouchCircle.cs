@@ -40,6 +40,7 @@ public class TouchCircle : MonoBehaviour
 
     public void FlipToNumber()
     {
+        TXT_Number.text = number.ToString();
     }
     public void FlipToQuestion()
     {
