@@ -1,8 +1,7 @@
-// Stands in for the Google Play Games plug-in: sign-in succeeds as a local offline player, ReportScore
-// keeps each leaderboard's best score in memory, ShowLeaderboardUI prints the boards.
+// Stands in for the Google Play Games plug-in: sign-in succeeds as a local offline player, ReportScore keeps
+// each leaderboard's best score in memory and answers true, ShowLeaderboardUI prints the boards.
 using System;
 using System.Collections.Generic;
-using GooglePlayGames.BasicApi;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
@@ -12,10 +11,7 @@ namespace GooglePlayGames.BasicApi
     {
         public class Builder
         {
-            public PlayGamesClientConfiguration Build()
-            {
-                return new PlayGamesClientConfiguration();
-            }
+            public PlayGamesClientConfiguration Build() => new PlayGamesClientConfiguration();
         }
     }
 }
@@ -24,78 +20,53 @@ namespace GooglePlayGames
 {
     public class PlayGamesPlatform : ISocialPlatform
     {
-        class PlayGamesLocalUser : ILocalUser
+        class LocalPlayer : ILocalUser
         {
             public bool authenticated { get; private set; }
-            public string userName { get; private set; } = "";
-
+            public string userName { get; private set; } = string.Empty;
             public void Authenticate(Action<bool> callback)
             {
-                authenticated = true;
-                userName = "Local Player";
+                (authenticated, userName) = (true, "Local Player");
                 if (DebugLogEnabled) Debug.Log("PlayGames: signed in as " + userName);
-                if (callback != null) callback(true);
+                callback?.Invoke(true);
             }
         }
 
-        static PlayGamesPlatform instance;
-        static readonly SortedDictionary<string, long> bestScores = new SortedDictionary<string, long>(StringComparer.Ordinal);
+        static readonly SortedDictionary<string, long> s_Best = new SortedDictionary<string, long>(StringComparer.Ordinal);
+        readonly LocalPlayer m_User = new LocalPlayer();
 
         public static bool DebugLogEnabled;
-        public static PlayGamesPlatform Instance => instance;
+        public static PlayGamesPlatform Instance { get; private set; }
+        public ILocalUser localUser => m_User;
 
-        readonly PlayGamesLocalUser user = new PlayGamesLocalUser();
-
-        public ILocalUser localUser => user;
-
-        // A second call keeps the platform already made, with its signed-in user.
-        public static void InitializeInstance(PlayGamesClientConfiguration configuration)
-        {
-            if (instance == null) instance = new PlayGamesPlatform();
-        }
-
+        public static void InitializeInstance(BasicApi.PlayGamesClientConfiguration configuration) => Instance ??= new PlayGamesPlatform();
         public static PlayGamesPlatform Activate()
         {
-            if (instance == null) instance = new PlayGamesPlatform();
-            Social.Active = instance;
-            return instance;
+            Instance ??= new PlayGamesPlatform();
+            Social.Active = Instance;
+            return Instance;
         }
 
-        // Needs a signed-in user, as the real service does; then answers true.
+        // Needs a signed-in player, as the service does.
         public void ReportScore(long score, string board, Action<bool> callback)
         {
-            if (!user.authenticated)
-            {
-                if (callback != null) callback(false);
-                return;
-            }
-            long best;
-            if (!bestScores.TryGetValue(board, out best) || score > best) bestScores[board] = score;
-            if (DebugLogEnabled) Debug.Log("PlayGames: ReportScore " + score + " to " + board);
-            if (callback != null) callback(true);
+            if (m_User.authenticated && (!s_Best.TryGetValue(board, out long best) || score > best)) s_Best[board] = score;
+            if (m_User.authenticated && DebugLogEnabled) Debug.Log("PlayGames: ReportScore " + score + " to " + board);
+            callback?.Invoke(m_User.authenticated);
         }
 
-        // null shows every board.
         public void ShowLeaderboardUI(string leaderboardId)
         {
-            if (leaderboardId != null)
-            {
-                long best;
-                Debug.Log(bestScores.TryGetValue(leaderboardId, out best)
-                    ? "Leaderboard " + leaderboardId + ": best " + best
-                    : "Leaderboard " + leaderboardId + ": no scores");
-                return;
-            }
-            if (bestScores.Count == 0) Debug.Log("Leaderboard: no scores");
-            foreach (KeyValuePair<string, long> kv in bestScores) Debug.Log("Leaderboard " + kv.Key + ": best " + kv.Value);
+            if (s_Best.Count == 0) Debug.Log("Leaderboard: no scores");
+            foreach (KeyValuePair<string, long> board in s_Best)
+                if (leaderboardId == null || leaderboardId == board.Key) Debug.Log("Leaderboard " + board.Key + ": best " + board.Value);
         }
 
-        internal static void ResetState()
+        internal static void Forget()
         {
-            instance = null;
+            Instance = null;
             DebugLogEnabled = false;
-            bestScores.Clear();
-            Social.ResetState();
+            s_Best.Clear();
         }
     }
 }

@@ -1,24 +1,20 @@
 // Stands in for Imphenzia's GradientSkyCamera plug-in (a camera that draws the sky as a vertical colour
-// gradient): only the gradient the game recolours; enabled comes from Behaviour.
+// gradient): only the gradient that MainCamera recolours; enabled comes from Behaviour.
 using UnityEngine;
 
 namespace Imphenzia
 {
     public class GradientSkyCamera : MonoBehaviour
     {
-        // Bottom, middle and top of the sky; MainCamera.ChangeBgColor rewrites the middle key.
-        public Gradient gradient = DefaultGradient();
-
-        static Gradient DefaultGradient()
+        // Bottom, middle and top of the sky.
+        public Gradient gradient = new Gradient
         {
-            var g = new Gradient();
-            g.colorKeys = new GradientColorKey[]
+            colorKeys = new[]
             {
-                new GradientColorKey(new Color(0.1f, 0.1f, 0.2f, 1f), 0f),
-                new GradientColorKey(new Color(0.3f, 0.4f, 0.6f, 1f), 0.5f),
-                new GradientColorKey(new Color(0.6f, 0.8f, 1f, 1f), 1f)
-            };
-            return g;
-        }
+                new GradientColorKey(new Color(0.1f, 0.1f, 0.2f), 0f),
+                new GradientColorKey(new Color(0.3f, 0.4f, 0.6f), 0.5f),
+                new GradientColorKey(new Color(0.6f, 0.8f, 1f), 1f),
+            }
+        };
     }
 }

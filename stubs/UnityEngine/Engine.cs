@@ -91,8 +91,8 @@ namespace UnityEngine
 
     public static class Engine
     {
-        internal struct PendingInvoke { public MonoBehaviour owner; public string method; public float time; }
-        struct PendingDestroy { public Object target; public float time; }
+        internal class PendingInvoke { public MonoBehaviour owner; public string method; public float time; }
+        class PendingDestroy { public Object target; public float time; }
 
         internal static readonly List<GameObject> s_Objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
@@ -324,17 +324,10 @@ namespace UnityEngine
 
         static GameObject CopyHierarchy(GameObject source, Dictionary<object, object> map)
         {
-            var go = new GameObject(source.name) { layer = source.layer, tag = source.tag };
-            go.m_ActiveSelf = false;
-            map[source] = go;
             Transform st = source.transform;
-            if (st is RectTransform srt)
-            {
-                go.m_Components.Clear();
-                var rt = new RectTransform { sizeDelta = srt.sizeDelta };
-                go.Attach(rt);
-                typeof(GameObject).GetField("m_Transform", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(go, rt);
-            }
+            var go = st is RectTransform ? new GameObject(source.name, typeof(RectTransform)) : new GameObject(source.name);
+            (go.layer, go.tag, go.m_ActiveSelf) = (source.layer, source.tag, false);
+            map[source] = go;
             Transform t = go.transform;
             t.m_LocalPosition = st.m_LocalPosition; t.m_LocalRotation = st.m_LocalRotation; t.m_LocalScale = st.m_LocalScale;
             map[st] = t;
@@ -414,7 +407,11 @@ namespace UnityEngine
             switch (obj)
             {
                 case GameObject go:
-                    if (go.activeInHierarchy) ActivationChanged(go, false);
+                    if (go.activeInHierarchy)
+                    {
+                        go.m_ActiveSelf = false;
+                        ActivationChanged(go, false);
+                    }
                     var all = new List<GameObject>();
                     Gather(go, all);
                     foreach (GameObject g in all)
@@ -425,7 +422,7 @@ namespace UnityEngine
                     {
                         g.m_Destroyed = true;
                         foreach (Component c in g.m_Components) Forget(c);
-                        s_Objects.Remove(g);
+                        s_Objects.RemoveAll(o => ReferenceEquals(o, g));
                     }
                     break;
                 case Transform _:
@@ -438,7 +435,7 @@ namespace UnityEngine
                         Disable(b);
                         if (b.m_Awoken) Call(b, "OnDestroy");
                     }
-                    comp.gameObject.m_Components.Remove(comp);
+                    comp.gameObject.m_Components.RemoveAll(c => ReferenceEquals(c, comp));
                     Forget(comp);
                     break;
                 default:
@@ -456,7 +453,7 @@ namespace UnityEngine
         static void Forget(Component c)
         {
             c.m_Destroyed = true;
-            if (c is MonoBehaviour mb) { s_Behaviours.Remove(mb); StopCoroutines(mb); }
+            if (c is MonoBehaviour mb) { s_Behaviours.RemoveAll(b => ReferenceEquals(b, mb)); StopCoroutines(mb); }
         }
     }
 }

@@ -11,8 +11,6 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public bool isKinematic;
-        public bool useGravity;
-        public float mass = 1f;
         [SerializeField] bool m_DetectCollisions = true;
         public bool detectCollisions { get => m_DetectCollisions; set => m_DetectCollisions = value; }
     }
@@ -21,7 +19,6 @@ namespace UnityEngine
     {
         [SerializeField] bool m_Enabled = true;
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-        public bool isTrigger;
         public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>(true);
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }
@@ -48,22 +45,14 @@ namespace UnityEngine
 
     public class Collision
     {
-        internal Collision(Collider other, Vector3 relativeVelocity) { collider = other; this.relativeVelocity = relativeVelocity; }
+        internal Collision(Collider other) { collider = other; }
         public Collider collider { get; }
-        public Vector3 relativeVelocity { get; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
     }
 
     public struct RaycastHit
     {
         public float distance;
-        public Vector3 point;
-        public Vector3 normal;
-        public Collider collider;
-        public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 
     public struct LayerMask
@@ -75,7 +64,6 @@ namespace UnityEngine
         public static implicit operator int(LayerMask mask) => mask.value;
         public static implicit operator LayerMask(int value) => new LayerMask { value = value };
         public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(s_Names, layerName);
-        public static string LayerToName(int layer) => layer >= 0 && layer < s_Names.Length ? s_Names[layer] : string.Empty;
         public static int GetMask(params string[] layerNames)
         {
             int mask = 0;
@@ -145,8 +133,8 @@ namespace UnityEngine
                 Vector3 n = d.sqrMagnitude > 1e-12f ? d.normalized : InsideNormal(b, c);
                 Vector3 v = body.velocity;
                 if (!body.isKinematic && Vector3.Dot(v, n) < 0f) body.velocity = v - 2f * Vector3.Dot(v, n) * n;
-                var collision = new Collision(box, v);
-                foreach (MonoBehaviour mb in body.GetComponents<MonoBehaviour>())
+                var collision = new Collision(box);
+                foreach (MonoBehaviour mb in body.gameObject.GetComponents<MonoBehaviour>())
                     Engine.Call(mb, "OnCollisionEnter", collision);
                 if (!body || !sphere.enabled || !body.detectCollisions) return;
             }
@@ -174,17 +162,16 @@ namespace UnityEngine
                 Bounds b = box.bounds;
                 b.extents += Vector3.one * radius;
                 if (b.Contains(origin)) continue;
-                if (!Slab(b, origin, direction, out float distance, out Vector3 normal) || distance > maxDistance) continue;
-                if (found && distance >= hitInfo.distance) continue;
+                if (!Slab(b, origin, direction, out float distance) || distance > maxDistance || (found && distance >= hitInfo.distance)) continue;
                 found = true;
-                hitInfo = new RaycastHit { distance = distance, normal = normal, collider = box, point = origin + direction * distance - normal * radius };
+                hitInfo = new RaycastHit { distance = distance };
             }
             return found;
         }
 
-        static bool Slab(Bounds b, Vector3 o, Vector3 d, out float tEnter, out Vector3 normal)
+        static bool Slab(Bounds b, Vector3 o, Vector3 d, out float tEnter)
         {
-            tEnter = 0f; normal = Vector3.zero;
+            tEnter = 0f;
             float tExit = float.MaxValue;
             for (int axis = 0; axis < 3; axis++)
             {
@@ -195,7 +182,7 @@ namespace UnityEngine
                 }
                 float t1 = (b.min[axis] - o[axis]) / d[axis], t2 = (b.max[axis] - o[axis]) / d[axis];
                 float near = Math.Min(t1, t2), far = Math.Max(t1, t2);
-                if (near > tEnter) { tEnter = near; normal = Vector3.zero; normal[axis] = -Math.Sign(d[axis]); }
+                tEnter = Math.Max(tEnter, near);
                 tExit = Math.Min(tExit, far);
                 if (tEnter > tExit) return false;
             }
@@ -213,14 +200,8 @@ namespace UnityEngine
     {
         public bool orthographic;
         public float orthographicSize = 5f;
-        public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public Color backgroundColor = Color.black;
         float m_Aspect = -1f;
         public float aspect { get => m_Aspect > 0f ? m_Aspect : (float)Screen.width / Screen.height; set => m_Aspect = value; }
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
 
         public static Camera main
         {
@@ -232,36 +213,16 @@ namespace UnityEngine
             }
         }
 
-        // Half the view's size at a distance along the view direction, in world units.
-        Vector2 HalfExtent(float depth)
-        {
-            float halfHeight = orthographic ? orthographicSize : depth * (float)Math.Tan(fieldOfView * Math.PI / 360.0);
-            return new Vector2(halfHeight * aspect, halfHeight);
-        }
-
-        public Vector3 ViewportToWorldPoint(Vector3 v)
-        {
-            Vector2 half = HalfExtent(v.z);
-            return transform.position + transform.rotation * new Vector3((v.x * 2f - 1f) * half.x, (v.y * 2f - 1f) * half.y, v.z);
-        }
+        // Only orthographic views are drawn here: a viewport point is a point on the view's plane at depth z.
+        public Vector3 ViewportToWorldPoint(Vector3 v) =>
+            transform.position + transform.rotation * new Vector3((v.x * 2f - 1f) * orthographicSize * aspect, (v.y * 2f - 1f) * orthographicSize, v.z);
         public Vector3 WorldToViewportPoint(Vector3 world)
         {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (world - transform.position);
-            Vector2 half = HalfExtent(local.z);
-            return new Vector3(local.x / half.x * 0.5f + 0.5f, local.y / half.y * 0.5f + 0.5f, local.z);
+            return new Vector3(local.x / (orthographicSize * aspect) * 0.5f + 0.5f, local.y / orthographicSize * 0.5f + 0.5f, local.z);
         }
-        public Vector3 WorldToScreenPoint(Vector3 world)
-        {
-            Vector3 v = WorldToViewportPoint(world);
-            return new Vector3(v.x * pixelWidth, v.y * pixelHeight, v.z);
-        }
-        public Ray ScreenPointToRay(Vector3 screen)
-        {
-            float vx = screen.x / pixelWidth, vy = screen.y / pixelHeight;
-            if (orthographic)
-                return new Ray(ViewportToWorldPoint(new Vector3(vx, vy, nearClipPlane)), transform.forward);
-            Vector3 near = ViewportToWorldPoint(new Vector3(vx, vy, nearClipPlane));
-            return new Ray(near, near - transform.position);
-        }
+        public Vector3 WorldToScreenPoint(Vector3 world) => Vector3.Scale(WorldToViewportPoint(world), new Vector3(Screen.width, Screen.height, 1f));
+        public Ray ScreenPointToRay(Vector3 screen) =>
+            new Ray(ViewportToWorldPoint(new Vector3(screen.x / Screen.width, screen.y / Screen.height, 0f)), transform.rotation * Vector3.forward);
     }
 }
