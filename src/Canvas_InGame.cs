@@ -34,7 +34,7 @@ public class Canvas_InGame : CanvasWindow<Canvas_InGame>
 	#endregion
 	#region UTIL BUTTON
 	[Space]
-	[Header("Util Btn")]
+	[Header("Speed / Magnet Btn")]
 	[SerializeField] Button BTN_Speed;
 	[SerializeField] Button BTN_Magnet;
 	#endregion
@@ -42,10 +42,6 @@ public class Canvas_InGame : CanvasWindow<Canvas_InGame>
 	[Space]
 	[Header("Shop Btn")]
 	[SerializeField] Button BTN_Shop;
-	#endregion
-	#region ITEM MSG
-	[Space]
-	[Header("Item Message")]
 	[SerializeField] Text TXT_ItemMsg;
 	#endregion
 	#endregion
@@ -68,7 +64,11 @@ public class Canvas_InGame : CanvasWindow<Canvas_InGame>
 		base.Awake();
 		if (!IsFirst) return;
 
-		BTN_Pause.onClick.AddListener(OnButton_Back);
+		BTN_Pause.onClick.AddListener(() =>
+		{
+			MonoSingletone<GM>.inst.InGamePause();
+			MonoSingletone<SM>.inst.PlaySfx_BtnClick();
+		});		
 		BTN_StageStart.onClick.AddListener(OnBtnStageStart);
 		BTN_Speed.onClick.AddListener(() =>
 		{
@@ -108,13 +108,8 @@ public class Canvas_InGame : CanvasWindow<Canvas_InGame>
 		ANI_StageStart.gameObject.SetActive(false);
 	}
 
-	//
-	// ==========================================================================================
-	// ==========================================================================================
-	#region SHOW IN GAME
 	/// <summary>
-	/// Opens the window for a new game: the shop button on, the speed and magnet buttons off until
-	/// the balls are shot. Every game type uses the same layout.
+	/// Opens the window for a new game: the shop button shown, speed and magnet hidden until a shot.
 	/// </summary>
 	public void Show(E_GameType gameType)
 	{
@@ -122,10 +117,20 @@ public class Canvas_InGame : CanvasWindow<Canvas_InGame>
 		ShowShopButton();
 		UtilButtonSwitch(false);
 	}
-	#endregion
-	//
-	// ==========================================================================================
-	// ==========================================================================================
+
+	/// <summary>
+	/// The score is the day reached: the current step, and the best step beside it.
+	/// </summary>
+	public void SetScore(PlayerInfo pInfo)
+	{
+		SetCurrentScore(pInfo.CurStep);
+		SetBestScore(pInfo.bestStep);
+	}
+
+	public Vector3 GetTextScoreWordlPos()
+	{
+		return TXT_CurrentScore.transform.position;
+	}
 
 	/// <summary>
 	/// 최고기록 갱신
@@ -160,31 +165,6 @@ public class Canvas_InGame : CanvasWindow<Canvas_InGame>
 
 	}
 
-	//
-	// ==========================================================================================
-	// ==========================================================================================
-	#region SCORE
-	/// <summary>
-	/// The score is the day reached: the current step, and the best step as the best.
-	/// </summary>
-	public void SetScore(PlayerInfo pInfo)
-	{
-		SetCurrentScore(pInfo.CurStep);
-		SetBestScore(pInfo.bestStep);
-	}
-
-	/// <summary>
-	/// Where the floating "+n" of a gained point starts.
-	/// </summary>
-	public Vector3 GetTextScoreWordlPos()
-	{
-		return TXT_CurrentScore.transform.position;
-	}
-	#endregion
-	//
-	// ==========================================================================================
-	// ==========================================================================================
-
 	public void SetImpactMsg(string impactMsg, Color colorText, Color outLineColor)
 	{
 		TXT_ImpactMsg.text = impactMsg;
@@ -218,28 +198,24 @@ public class Canvas_InGame : CanvasWindow<Canvas_InGame>
 		MonoSingletone<SM>.inst.PlaySfx_BtnClick();
 	}
 
-	//
-	// ==========================================================================================
-	// ==========================================================================================
-	#region UTIL BUTTON
+	#region IN GAME BUTTONS
 	/// <summary>
-	/// Speed and magnet are only of use while the balls fly: on after a shot, off at the next step.
+	/// GM's Escape in game: the same as the pause button.
+	/// </summary>
+	public void OnButton_Back()
+	{
+		BTN_Pause.onClick.Invoke();
+	}
+
+	/// <summary>
+	/// Speed and magnet are of use only while the balls fly: on after a shot, off at the next step.
 	/// </summary>
 	public void UtilButtonSwitch(bool bOn)
 	{
 		BTN_Speed.gameObject.SetActive(bOn);
 		BTN_Magnet.gameObject.SetActive(bOn);
 	}
-	#endregion
-	//
-	// ==========================================================================================
-	// ==========================================================================================
 
-
-	//
-	// ==========================================================================================
-	// ==========================================================================================
-	#region SHOP BUTTON
 	public void ShowShopButton()
 	{
 		BTN_Shop.gameObject.SetActive(true);
@@ -249,49 +225,13 @@ public class Canvas_InGame : CanvasWindow<Canvas_InGame>
 	{
 		BTN_Shop.gameObject.SetActive(false);
 	}
-	#endregion
-	//
-	// ==========================================================================================
-	// ==========================================================================================
 
-
-	//
-	// ==========================================================================================
-	// ==========================================================================================
-	#region ITEM MSG
 	/// <summary>
 	/// Lists the held items, one a line, each with its remaining turns where it has any.
 	/// </summary>
 	public void ItemCheckMessage()
 	{
-		string msg = string.Empty;
-		foreach (ItemMerchandise im in MonoSingletone<GM>.inst.pInfo.myMercahndises)
-		{
-			if (msg != string.Empty) msg += "\n";
-			msg += im.GetItemBuffMessge();
-		}
-		TXT_ItemMsg.text = msg;
+		TXT_ItemMsg.text = string.Join("\n", MonoSingletone<GM>.inst.pInfo.myMercahndises.ConvertAll(im => im.GetItemBuffMessge()));
 	}
 	#endregion
-	//
-	// ==========================================================================================
-	// ==========================================================================================
-
-
-	//
-	// ==========================================================================================
-	// ==========================================================================================
-	#region EVENT
-	/// <summary>
-	/// The pause button and Escape in game both come here.
-	/// </summary>
-	public void OnButton_Back()
-	{
-		MonoSingletone<GM>.inst.InGamePause();
-		MonoSingletone<SM>.inst.PlaySfx_BtnClick();
-	}
-	#endregion
-	//
-	// ==========================================================================================
-	// ==========================================================================================
 }

@@ -18,9 +18,7 @@ public class JalnovexFrameCounter : MonoBehaviour
 
     private void Update()
     {
-        // Unscaled, so it keeps counting while the game is paused; a zero step has no rate to show.
-        if (TXT_Fps == null || Time.unscaledDeltaTime <= 0f) return;
-
+        // Unscaled, so it keeps counting while the game is paused.
         TXT_Fps.text = ((int)(1f / Time.unscaledDeltaTime)).ToString() + " FPS";
     }
 }

@@ -38,5 +38,6 @@ public abstract class GameTest : IDisposable
         Console.SetOut(console);
         File.Delete(PrefsPath);
         Assert.Empty(Engine.Exceptions);
+        Assert.DoesNotContain("Error: ", Output.ToString());
     }
 }
