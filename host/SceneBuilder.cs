@@ -178,8 +178,6 @@ public static class SceneBuilder
 
     static T Window<T>(List<GameObject> roots) where T : Component
     {
-        foreach (GameObject root in roots)
-            if (root.GetComponent<T>() is T found) return found;
         GameObject go = Root(typeof(T).Name, true, typeof(Canvas), typeof(T));
         roots.Add(go);
         return go.GetComponent<T>();
