@@ -20,6 +20,7 @@ public class LobbyTests : GameTest
         Assert.True(GameObject.FindObjectOfType<SM>().transform.Find("BgmAudioSource").GetComponent<AudioSource>().isPlaying);
         Assert.Null(Object.FindObjectOfType<JalnovexFrameCounter>());
         Assert.Contains("Ads: banner shown", Output.ToString());
+        Assert.Contains("PlayGames: ReportScore 1 to YOUR_LEADERBOARD_ID", Output.ToString());
     }
 
     [Fact]
