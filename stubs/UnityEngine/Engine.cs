@@ -355,7 +355,7 @@ namespace UnityEngine
                     if (IsSerialized(f)) f.SetValue(to, CopyValue(f.GetValue(from), map));
         }
 
-        static bool IsSerialized(FieldInfo f) =>
+        internal static bool IsSerialized(FieldInfo f) =>
             !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField)))
             && IsSerializableType(f.FieldType);
 

@@ -68,8 +68,7 @@ namespace UnityEngine
 
     public static class JsonUtility
     {
-        // The fields Unity's serializer writes: instance fields that are public and not [NonSerialized], or
-        // carry [SerializeField]; never properties or statics.
+        // The fields Unity's serializer writes, by the rule Instantiate copies them with; never properties or statics.
         class UnityFields : DefaultContractResolver
         {
             protected override IList<JsonProperty> CreateProperties(Type type, MemberSerialization memberSerialization)
@@ -77,7 +76,7 @@ namespace UnityEngine
                 var properties = new List<JsonProperty>();
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute)) || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
+                    if (!Engine.IsSerialized(f)) continue;
                     JsonProperty p = CreateProperty(f, memberSerialization);
                     p.Readable = p.Writable = true;
                     properties.Add(p);
