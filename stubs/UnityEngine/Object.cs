@@ -2,6 +2,7 @@
 // Transform, RectTransform) and the inspector attributes: a plain reimplementation, so the game's scripts
 // run without Unity. The player loop, lifecycle calls and Instantiate's copying live in Engine.cs.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
