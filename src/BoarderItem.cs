@@ -153,7 +153,7 @@ public class BoarderItem : MonoBehaviour, IComparable<BoarderItem>
             passTime += Time.deltaTime;
             float t = passTime / duration;
 
-            transform.position = Vector3.Slerp(startPos, targetPos, t);
+            transform.position = Vector3.Lerp(startPos, targetPos, t);
 
             // t can pass 1 on the last frame; the position was already set for that t before this
             // check runs.
@@ -181,7 +181,10 @@ public class BoarderItem : MonoBehaviour, IComparable<BoarderItem>
         IsLive = false;
 
         SM.inst.PlaySfx_ZombieDie();
-        zc.PlayAnimation(true, DM.id_Death_C);
+        if (itemType == E_BoarderItemType.Zombie)
+        {
+            zc.PlayAnimation(true, DM.id_Death_C);
+        }
         rb.detectCollisions = false;
         Boarder.inst.boarderItems[coord.row, coord.col] = null;
 
@@ -286,9 +289,9 @@ public class BoarderItem : MonoBehaviour, IComparable<BoarderItem>
 
         
        
-        // Reaction animations are limited to one every 0.5 s so rapid hits do not restart them
-        // every frame.
-        if(IsLive && lastDamageTime + 0.5f < Time.time)
+        // Reaction animations, which only zombies have, are limited to one every 0.5 s so rapid
+        // hits do not restart them every frame.
+        if(IsLive && itemType == E_BoarderItemType.Zombie && lastDamageTime + 0.5f < Time.time)
         {
             lastDamageTime = Time.time;
             // Random.Range with int arguments excludes the top value, so this gives 0 to 5, one

@@ -197,14 +197,13 @@ public class Canvas_ConfirmNoCaption : CanvasWindow<Canvas_ConfirmNoCaption>
             Text_C.text = msgC;
         }
 
+        // Time scale is saved before pausing, but not again while this dialog is open and has
+        // paused the game itself, so closing it puts back the time scale from before it opened.
+        if (bCanInput == false)
+            oldTimeScale = Time.timeScale;
         // The window must be active before the animator can play Open.
         Show();
         Animator_Open.Play("Open");
-
-
-        // Time scale is saved before pausing; opening again while open would save 0 and leave the
-        // game paused on close.
-        oldTimeScale = Time.timeScale;
         Time.timeScale = 0.0f;
     }
     #endregion

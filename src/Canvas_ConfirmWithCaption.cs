@@ -198,12 +198,13 @@ public class Canvas_ConfirmWithCaption : CanvasWindow<Canvas_ConfirmWithCaption>
             Text_C.text = msgC;
         }
 
-        // Open is played before Show here, the reverse of the caption-free dialog.
-        Animator_Open.Play("Open");
+        // Time scale is saved before pausing, but not again while this dialog is open and has
+        // paused the game itself, so closing it puts back the time scale from before it opened.
+        if (bCanInput == false)
+            oldTimeScale = Time.timeScale;
+        // The window must be active before the animator can play Open.
         Show();
-        // Time scale is saved before pausing; opening again while open would save 0 and leave the
-        // game paused on close.
-        oldTimeScale = Time.timeScale;
+        Animator_Open.Play("Open");
         Time.timeScale = 0.0f;
     }
     #endregion

@@ -145,11 +145,10 @@ public class Canvas_Lobby : CanvasWindow<Canvas_Lobby>
 		MonoSingletone<SM>.inst.PlaySfx_BtnClick();
 
 		string strTitle = "REWARD AD!";
-		// Each string takes a Korean and an English variant; the yes and no labels are assigned as
-		// they stand.
-		string strYes = GM.GetGlobalString("안봐요", "Nope!");
-		string strNo = GM.GetGlobalString("좋아요", "Yesh!");
-		MonoSingletone<Canvas_ConfirmNoCaption>.inst.Show(strTitle, strYes, null, strNo, () => MonoSingletone<AdsManager>.inst.ShowRewardVideo(), null, null);
+		// Each string takes a Korean and an English variant.
+		string strYes = GM.GetGlobalString("좋아요", "Yesh!");
+		string strNo = GM.GetGlobalString("안봐요", "Nope!");
+		MonoSingletone<Canvas_ConfirmNoCaption>.inst.Show(strTitle, strNo, null, strYes, () => MonoSingletone<AdsManager>.inst.ShowRewardVideo(), null, null);
 	}
 	#endregion
 }

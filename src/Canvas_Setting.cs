@@ -41,7 +41,7 @@ public class Canvas_Setting : CanvasWindow<Canvas_Setting>
 	#region Save value
 	[Space]
 	[Header("Valiable")]
-	float savedTimeScale;
+	float savedTimeScale = 1;
 	#endregion
 
 	protected override void Awake()
@@ -96,9 +96,8 @@ public class Canvas_Setting : CanvasWindow<Canvas_Setting>
 			base.Hide();
 		}
 
-		// On hide the time scale is always set back to 1, not to savedTimeScale, so a game that
-		// was paused resumes when settings close.
-		Time.timeScale = 1;
+		// On hide the time scale saved by Show is put back, so a game that was paused stays paused.
+		Time.timeScale = savedTimeScale;
 	}
 	#endregion
 

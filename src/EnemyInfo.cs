@@ -1,3 +1,4 @@
+using System.Globalization;
 using DefineDatas;
 using UnityEngine;
 
@@ -33,7 +34,8 @@ public class EnemyInfo
 
     /// <summary>
     /// Only rows whose first cell is "#" are data. Column 1 is skipped, and the fields then follow
-    /// in a fixed column order starting at column 2.
+    /// in a fixed column order starting at column 2. Numbers are read with a dot for the decimal
+    /// point, whatever the device's language.
     /// </summary>
     public static EnemyInfo ParserRecord(string enemyInfoRecord)
     {
@@ -50,15 +52,15 @@ public class EnemyInfo
         int cur = 2;
 
         enemyInfo.indexString = attrArr[cur];
-        enemyInfo.maxHp = float.Parse(attrArr[++cur]);
-        enemyInfo.moveSpeed = float.Parse(attrArr[++cur]);
-        enemyInfo.angularSpeed = float.Parse(attrArr[++cur]);
-        enemyInfo.playerDetectingRange = float.Parse(attrArr[++cur]);
-        enemyInfo.playerChaseRange = float.Parse(attrArr[++cur]);
-        enemyInfo.basicBulletSpeed = float.Parse(attrArr[++cur]);
-        enemyInfo.basicBulletFireInterval = float.Parse(attrArr[++cur]);
-        enemyInfo.minDistToTarget = float.Parse(attrArr[++cur]);
-        enemyInfo.maxDistToTarget = float.Parse(attrArr[++cur]);
+        enemyInfo.maxHp = float.Parse(attrArr[++cur], CultureInfo.InvariantCulture);
+        enemyInfo.moveSpeed = float.Parse(attrArr[++cur], CultureInfo.InvariantCulture);
+        enemyInfo.angularSpeed = float.Parse(attrArr[++cur], CultureInfo.InvariantCulture);
+        enemyInfo.playerDetectingRange = float.Parse(attrArr[++cur], CultureInfo.InvariantCulture);
+        enemyInfo.playerChaseRange = float.Parse(attrArr[++cur], CultureInfo.InvariantCulture);
+        enemyInfo.basicBulletSpeed = float.Parse(attrArr[++cur], CultureInfo.InvariantCulture);
+        enemyInfo.basicBulletFireInterval = float.Parse(attrArr[++cur], CultureInfo.InvariantCulture);
+        enemyInfo.minDistToTarget = float.Parse(attrArr[++cur], CultureInfo.InvariantCulture);
+        enemyInfo.maxDistToTarget = float.Parse(attrArr[++cur], CultureInfo.InvariantCulture);
 
         return enemyInfo;
     }

@@ -68,7 +68,7 @@ public class ItemInfo : DataSheet<E_ItemInfo, ItemInfo>, IRecordStringToRecord<E
             recordString = recordString.Replace(DM.strLineFeedFrom, DM.strLineFeedTo); //엑셀에서 \n 캐릭터 대신 \\n 을 사용하라고함.
         }
        
-        string[] attrArr = recordString.Split('\t');
+        string[] attrArr = recordString?.Split('\t');
 
         // Skips rows that are not marked "#" and rows whose key column is empty.
         if (attrArr == null || attrArr[0] != "#" || attrArr.Length < 4 || attrArr[3] == string.Empty)

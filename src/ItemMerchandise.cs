@@ -136,6 +136,7 @@ public class ItemMerchandise : System.IComparable<ItemMerchandise>, IEqualityCom
         if (BuyIsCan(yourCoin,wantCnt)){
             yourCoin = yourCoin - PriceCurrent*wantCnt;
             this.possessCount += wantCnt;
+            this.buyCountForTotal += wantCnt;
             this.remainTurnCount = itemInfo.maxTurnCnt;
             return true;
         }

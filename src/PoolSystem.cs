@@ -59,8 +59,7 @@ public class PoolSystem<T> where T : MonoBehaviour
 
     public PoolSystem(GameObject srcGameObject, Transform poolParent, int count, bool bDisableAutoComebackToPool = true)
     {
-        // A zero count or null source leaves capsules null, so Count and DestroyPool would fail
-        // later.
+        // A zero count or null source leaves capsules null: an empty pool, with nothing to destroy.
         if (count <= 0)
             return;
 
@@ -80,6 +79,8 @@ public class PoolSystem<T> where T : MonoBehaviour
         //add comp
         this.sourceGameObject.SetActive(true);
         MonoPoolItem poolSystemItemMono = this.sourceGameObject.GetComponent<MonoPoolItem>();
+        // Only a component added here is removed below; one the source already has stays on it.
+        bool bAddedComp = poolSystemItemMono == null;
         if (poolSystemItemMono == null)
         {
             poolSystemItemMono = this.sourceGameObject.AddComponent<MonoPoolItem>();
@@ -111,12 +112,13 @@ public class PoolSystem<T> where T : MonoBehaviour
         }
 
         //remove comp
-        GameObject.DestroyImmediate(poolSystemItemMono, true);
+        if (bAddedComp)
+            GameObject.DestroyImmediate(poolSystemItemMono, true);
 
         this.sourceGameObject.SetActive(false);
 
     }
-    public int Count => capsules.Count;
+    public int Count => capsules == null ? 0 : capsules.Count;
 
 
     public void Enque(PoolItemCapsule<T> capsule)
@@ -152,12 +154,16 @@ public class PoolSystem<T> where T : MonoBehaviour
 
 
     public void DestroyPool(){
+        if (capsules == null)
+            return;
         CallBackAll();                
         // Destroys every child of poolParent, including any the pool did not create.
         int childCnt = poolParent.childCount;
         for (int ii = 0; ii < childCnt; ii++){
             GameObject.Destroy(poolParent.GetChild(ii).gameObject);
         }
+        // The destroyed items are no longer handed out.
+        capsules.Clear();
         delBackToAllPool = null;
     }        
 

@@ -57,8 +57,8 @@ public class PoolSystem_Old<T> where T : MonoBehaviour
 
     public PoolSystem_Old(GameObject srcGameObject, Transform poolParent, int count, bool bDisableAutoComebackToPool = true)
     {
-        // A zero count or null source leaves capsules_Old null, so Count and DestroyPool would
-        // fail later.
+        // A zero count or null source leaves capsules_Old null: an empty pool, with nothing to
+        // destroy.
         if (count <= 0)
             return;
 
@@ -78,6 +78,8 @@ public class PoolSystem_Old<T> where T : MonoBehaviour
         //add comp
         this.sourceGameObject.SetActive(true);
         PoolSystemItemMono_Old poolSystemItemMono = this.sourceGameObject.GetComponent<PoolSystemItemMono_Old>();
+        // Only a component added here is removed below; one the source already has stays on it.
+        bool bAddedComp = poolSystemItemMono == null;
         if (poolSystemItemMono == null)
         {
             poolSystemItemMono = this.sourceGameObject.AddComponent<PoolSystemItemMono_Old>();
@@ -109,12 +111,13 @@ public class PoolSystem_Old<T> where T : MonoBehaviour
         }
 
         //remove comp
-        GameObject.DestroyImmediate(poolSystemItemMono, true);
+        if (bAddedComp)
+            GameObject.DestroyImmediate(poolSystemItemMono, true);
 
         this.sourceGameObject.SetActive(false);
 
     }
-    public int Count => capsules_Old.Count;
+    public int Count => capsules_Old == null ? 0 : capsules_Old.Count;
 
 
     public void Enque(PoolItemCapsule_Old<T> capsule_Old)
@@ -152,6 +155,8 @@ public class PoolSystem_Old<T> where T : MonoBehaviour
 
     public void DestroyPool()
     {
+        if (capsules_Old == null)
+            return;
         CallBackAll();
         // Destroys every child of poolParent, whether created by this pool or not.
         int childCnt = poolParent.childCount;
@@ -159,6 +164,8 @@ public class PoolSystem_Old<T> where T : MonoBehaviour
         {
             GameObject.Destroy(poolParent.GetChild(ii).gameObject);
         }
+        // The destroyed items are no longer handed out.
+        capsules_Old.Clear();
         delBackToAllPool = null;
     }
 

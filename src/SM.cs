@@ -117,6 +117,8 @@ public class SM : MonoSingletone<SM>
             audioSource = sfxAudioSource2;
         }
 
+        // Puts back the normal pitch that a random-pitch effect may have left on the source.
+        audioSource.pitch = 1.0f;
         audioSource.volume = bSfxSwitch ? 1.0f : 0.0f;
         audioSource.clip = audioClip;
         audioSource.Play();
@@ -141,8 +143,7 @@ public class SM : MonoSingletone<SM>
             audioSource = sfxAudioSource2;
         }
 
-        // Pitch stays on the source afterwards, so a later plain PlaySfx on the same source keeps
-        // this pitch.
+        // Pitch stays on the source afterwards, until a plain PlaySfx on it sets it back to 1.
         audioSource.pitch = Random.Range(0.9f, 1.3f);
         audioSource.volume = bSfxSwitch ? 1.0f : 0.0f;
         audioSource.clip = audioClip;

@@ -46,7 +46,7 @@ public class TextInfo : DataSheet<E_TextInfo, TextInfo>, IRecordStringToRecord<E
             recordString = recordString.Replace(DM.strLineFeedFrom, DM.strLineFeedTo); //엑셀에서 \n 캐릭터 대신 \\n 을 사용하라고함.
         }
        
-        string[] attrArr = recordString.Split('\t');
+        string[] attrArr = recordString?.Split('\t');
 
         // Same row filter as ItemInfo: a "#" marker and a non-empty key in column 3.
         if (attrArr == null || attrArr[0] != "#" || attrArr.Length < 4 || attrArr[3] == string.Empty)

@@ -88,6 +88,12 @@ public class LobbyTests : GameTest
         Assert.Contains("OpenURL: https://play.google.com/store/apps/developer", Output.ToString());
         Assert.False(MonoSingletone<Canvas_Credit>.inst.isShow || MonoSingletone<Canvas_Setting>.inst.isShow);
         Assert.Equal(1f, Time.timeScale);
+
+        Time.timeScale = 0f;
+        MonoSingletone<Canvas_Setting>.inst.Show();
+        Controls.Tap("Button_Close");
+        Controls.Wait(1f);
+        Assert.Equal(0f, Time.timeScale);
     }
 
     [Fact]
@@ -149,6 +155,16 @@ public class LobbyTests : GameTest
         Controls.Wait(1f);
         Assert.False(MonoSingletone<Canvas_ConfirmNoCaption>.inst.isShow);
         Assert.False(Application.isQuitRequested);
+
+        var dialog = MonoSingletone<Canvas_ConfirmNoCaption>.inst;
+        dialog.Show("Again?", "Yes", () => dialog.Show("Again!", "OK", null, null, null, null, null), null, null, null, null);
+        Controls.Tap("Button_A");
+        Controls.Wait(1f);
+        Assert.Contains("Canvas_ConfirmNoCaption/Text_Msg: Again!", Controls.Show());
+        Assert.Equal(0f, Time.timeScale);
+        Controls.Tap("Button_A");
+        Controls.Wait(1f);
+        Assert.Equal(1f, Time.timeScale);
 
         Gm.pInfo.coinCount = 77;
         Controls.Run("key Escape");

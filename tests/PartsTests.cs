@@ -41,6 +41,11 @@ public class PartsTests : GameTest
         Assert.Contains("LoadScene: Lobby", Output.ToString());
         Controls.Wait(0.5f);
         Assert.True(mask.color.a < 0.05f && !fade.isShow);
+        Object.Destroy(MonoSingletone<UICamera>.inst.gameObject);
+        Controls.Wait(0f);
+        UICamera next = new GameObject("UICamera", typeof(Camera), typeof(UICamera)).GetComponent<UICamera>();
+        Assert.Same(next, MonoSingletone<UICamera>.inst);
+        Assert.True(next.enabled && next.cam);
 
         var ok = MonoSingletone<Canvas_Ok>.inst;
         Assert.False(ok.isShow);
@@ -187,6 +192,9 @@ public class PartsTests : GameTest
         Assert.Null(pool.Deque());
         Controls.Wait(0f);
         Assert.Same(first, pool.Deque());
+        var held = new GameObject("Held", typeof(TestScript), typeof(PoolSystemItemMono_Old));
+        new PoolSystem_Old<TestScript>(held, new GameObject("HeldPool").transform, 1);
+        Assert.True(held.GetComponent<PoolSystemItemMono_Old>());
 
         GameObject effect = Inactive("Effect");
         var auto = effect.AddComponent<EffectAutoDisable>();
@@ -230,6 +238,10 @@ public class PartsTests : GameTest
         Assert.Equal(new[] { 200f, 3f, 360f, 8f, 40f, 6f, 2f, 4f, 12f }, new[] { e.maxHp, e.moveSpeed, e.angularSpeed,
             e.playerDetectingRange, e.playerChaseRange, e.basicBulletSpeed, e.basicBulletFireInterval, e.minDistToTarget, e.maxDistToTarget });
         Assert.Null(EnemyInfo.ParserRecord("Mark\tNo\tKey\tHp"));
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try { Assert.Equal(2.5f, EnemyInfo.ParserRecord("#\t2\tSlow\t2.5\t0.5\t90\t1\t1\t1\t1\t1\t1").maxHp); }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
         Assert.False(e.TakeDamage(60f));
         Assert.True(e.TakeDamage(40f));
 

@@ -91,6 +91,15 @@ public class PlayTests : GameTest
         Assert.Contains("FloatingMsg(Clone)/rAniParent/Text_Msg: + " + dropped, Controls.Show());
         Assert.Equal(Home.balls[0].transform.position.x, BallHome.pos.x);
         Assert.NotEqual(0f, BallHome.pos.x);
+
+        MonoSingletone<PrefabManager>.inst.pBlocks = new[] { MonoSingletone<PrefabManager>.inst.pBoarderItem };
+        Board.RegenLine(1, 0, 1, 20);
+        BoarderItem block = Zombies.Single(z => z.itemType == E_BoarderItemType.Block);
+        block.TakeDamage(5f);
+        block.TakeDamage(15f);
+        Assert.Null(Board[1, block.coord.col]);
+        Controls.Wait(2.5f);
+        Assert.False(block);
     }
 
     [Fact]

@@ -31,7 +31,7 @@ public class RulesTests : GameTest
         var pInfo = new PlayerInfo { coinCount = 12 };
         var ball = new ItemMerchandise(E_ItemInfo.AddOneBall);
         Assert.True(pInfo.BuyMerchandise(ball));
-        Assert.Equal(2, pInfo.coinCount);
+        Assert.Equal((2, 1), (pInfo.coinCount, ball.buyCountForTotal));
         Assert.Contains(ball, pInfo.myMercahndises);
 
         var bolt = new ItemMerchandise(E_ItemInfo.ThunderBolt);
