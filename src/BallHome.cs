@@ -182,7 +182,7 @@ public class BallHome : MonoSingletone<BallHome>
         for (int i = 0; i < ballCount; i++)
         {
             var ballObj = Instantiate(MonoSingletone<PrefabManager>.inst.pBalls[0], pos, Quaternion.identity);
-            ballObj.gameObject.SetActive(false);
+            ballObj.SetActive(false);
             balls.Add(ballObj.GetComponent<Ball>());
         }
         UIDrawBallCount(balls.Count);
@@ -315,7 +315,7 @@ public class BallHome : MonoSingletone<BallHome>
     {
         lrMain.gameObject.SetActive(false);
         lrSub.gameObject.SetActive(false);
-        lineTargetBall.gameObject.SetActive(false);
+        lineTargetBall.SetActive(false);
         subLineTargetBall.SetActive(false);
         lrTextureScrollingCou = null;
     }

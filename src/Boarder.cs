@@ -90,7 +90,7 @@ public class Boarder : MonoSingletone<Boarder>
         this.BoardHeightHalf = this.BoardHeight / 2;
         this.leftBottomPos = leftBottomPos;
         boarderItems = new BoarderItem[rowCnt, colCnt];
-        backGroundSprite.gameObject.SetActive(true);
+        backGroundSprite.SetActive(true);
         bIsValid = true;
     }
 

@@ -179,7 +179,7 @@ public class Canvas_InGame : CanvasWindow<Canvas_InGame>
 		bBtnStageStartClick = false;
 
 		// The mask blocks other input until 0.5 seconds after the start button is pressed.
-		OBJ_StageStartMask.gameObject.SetActive(true);
+		OBJ_StageStartMask.SetActive(true);
 		ANI_StageStart.gameObject.SetActive(true);
 		ANI_StageStart.SetTrigger(strPopupOpen);
 		TXT_StageStartMsg.text = msg;
@@ -193,7 +193,7 @@ public class Canvas_InGame : CanvasWindow<Canvas_InGame>
 		ANI_StageStart.SetTrigger(strPopupClose);
 		InvokeUnScaledTime(0.5f, () =>
 		{
-			OBJ_StageStartMask.gameObject.SetActive(false);
+			OBJ_StageStartMask.SetActive(false);
 		});
 		MonoSingletone<SM>.inst.PlaySfx_BtnClick();
 	}

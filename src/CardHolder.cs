@@ -61,7 +61,7 @@ public class CardHolder : MonoBehaviour
         SPR_Down.transform.localScale = new Vector3(v,v,v);
         SPR_HeighLight.transform.localScale = new Vector3(v,v,v);
         // The highlight is also given a random spin, added to its current rotation on every call.
-        SPR_HeighLight.gameObject.transform.rotation =  SPR_HeighLight.gameObject.transform.rotation * Quaternion.Euler(0,0,UnityEngine.Random.Range(0,360));
+        SPR_HeighLight.transform.rotation =  SPR_HeighLight.transform.rotation * Quaternion.Euler(0,0,UnityEngine.Random.Range(0,360));
     }
 
     public void Regen(Vector3 pos, bool bIsRedCard, bool bIsAvailable)

@@ -682,7 +682,7 @@ public class GM : MonoSingletone<GM>
         pInfo.SetScore(pInfo.GetScore(pInfo.gameType) + v, pInfo.gameType);
         MonoSingletone<Canvas_InGame>.inst.SetScore(pInfo);
 
-        FloatingTextOverlay ft = (Instantiate(pFloatingMsg) as GameObject).GetComponent<FloatingTextOverlay>();
+        FloatingTextOverlay ft = Instantiate(pFloatingMsg).GetComponent<FloatingTextOverlay>();
         ft.Regen("+" + v.ToString(), FloatingTextOverlay.E_EndType.Destroy, 1.5f,
         uiCamCon,
         MonoSingletone<Canvas_InGame>.inst.GetTextScoreWordlPos(),

@@ -58,7 +58,7 @@ public class MainCamera : MonoSingletone<MainCamera>
         for (int ii = 0; ii < pss.Length; ii++){
             pss[ii].gameObject.SetActive(true);
             pss[ii].transform.localScale = Vector3.one / scale;
-            pss[ii].gameObject.GetComponent<ParticleSystem>().Play();
+            pss[ii].Play();
         }
     }
     
