@@ -375,8 +375,7 @@ public class BallHome : MonoSingletone<BallHome>
         // on first contact, not at the surface hit point.
         if (Physics.SphereCast(pos, firstBallRadius, dir, out var hit, 20, DM.layerMaskToBall))
         {
-            Vector3 tvec = pos + dir * hit.distance;
-            lineTargetBall.transform.position = tvec;
+            lineTargetBall.transform.position = pos + dir * hit.distance;
             lineTargetBall.SetActive(true);
         }
         else

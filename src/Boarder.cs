@@ -114,8 +114,7 @@ public class Boarder : MonoSingletone<Boarder>
 
     public int GetIndexFromCoord(int row, int col)
     {
-        int index = (row * ColCnt) + col;
-        return index;
+        return (row * ColCnt) + col;
     }
 
     private List<int> CollectEmpty(int rowIndex)

@@ -52,8 +52,7 @@ public class FloatingTextOverlay : MonoBehaviour
                 break;
 
             case E_AnimationType.Animation_A:
-                AnimatorClipInfo[] v = Animator_TextMsg.GetCurrentAnimatorClipInfo(0);
-                duration = v[0].clip.length;
+                duration = Animator_TextMsg.GetCurrentAnimatorClipInfo(0)[0].clip.length;
                 Animator_TextMsg.Play(DM.strPopupText01);
                 break;
 

@@ -362,8 +362,6 @@ public class GM : MonoSingletone<GM>
         //information init.
         pInfo.CurStep = 1;
         pInfo.curBallCnt = 20;
-        pInfo.CurStep = 1;
-        pInfo.curBallCnt = 20;
 
         MonoSingletone<BallHome>.inst.gameObject.SetActive(true);
         // Ball count starts at 20 and grows by one per completed step in IncressStep.
@@ -396,7 +394,6 @@ public class GM : MonoSingletone<GM>
             if (Input.GetKeyDown(KeyCode.Escape) && MonoSingletone<Canvas_InGame>.inst.isShow && gameStep != E_GameStep.InGameGameOver)
             {
                 if (!MonoSingletone<Canvas_Setting>.inst.isShow
-                    && !MonoSingletone<Canvas_Setting>.inst.isShow
                     && !MonoSingletone<Canvas_ConfirmNoCaption>.inst.isShow
                     && !MonoSingletone<Canvas_ConfirmWithCaption>.inst.isShow)
                 {

@@ -63,8 +63,7 @@ public class JalnovexUtil
         if (refCamera.orthographic == false)
             return -1;
 
-        float orthographicSize = screenWorldWidth / refCamera.aspect / 2f;
-        return orthographicSize;
+        return screenWorldWidth / refCamera.aspect / 2f;
     }
     
 }

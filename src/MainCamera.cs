@@ -34,8 +34,7 @@ public class MainCamera : MonoSingletone<MainCamera>
 
 
     public void AdjustOrthographicSize (float boardWidth, float sideMargin = 1f){
-        float orthSize = JalnovexUtil.GetOrthographicSize(cam, boardWidth + sideMargin);
-        cam.orthographicSize = orthSize;
+        cam.orthographicSize = JalnovexUtil.GetOrthographicSize(cam, boardWidth + sideMargin);
     }
 
     public void ChangeBgColor (Color midGradientKey) {
@@ -91,8 +90,7 @@ public class MainCamera : MonoSingletone<MainCamera>
             // followDeltaY keeps the camera that far above the target.
             float y = Mathf.SmoothDamp(transform.position.y, followTarget.position.y + followDeltaY, ref yVelocity, 0.4f);
 
-            Vector3 nexCameraPos = new Vector3(x, y, transform.position.z);
-            transform.position = nexCameraPos;
+            transform.position = new Vector3(x, y, transform.position.z);
 
             yield return null;
         }

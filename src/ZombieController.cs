@@ -60,15 +60,14 @@ public class ZombieController : MonoBehaviour
         }
         else
         {
-            AnimatorStateInfo stateInfo0 = Animator.GetCurrentAnimatorStateInfo(0);
-            AnimatorStateInfo stateInfo1 = Animator.GetNextAnimatorStateInfo(0);
+            AnimatorStateInfo stateInfo = Animator.GetCurrentAnimatorStateInfo(0);
 
             // Asking for the state that is already playing does nothing, so it does not restart.
-            if (stateInfo0.fullPathHash == requestAnimId)
+            if (stateInfo.fullPathHash == requestAnimId)
             {
                 return;
             }
-            else if (stateInfo0.fullPathHash == DM.id_Idle)
+            else if (stateInfo.fullPathHash == DM.id_Idle)
             {
                 // Records the requested state in an Animator integer before fading to it.
                 Animator.SetInteger(DM.BaseLayerAnimId, requestAnimId);

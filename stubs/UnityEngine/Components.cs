@@ -44,7 +44,6 @@ namespace UnityEngine
         public void SetTrigger(int id) => m_Triggers.Add(id);
         public void SetInteger(int id, int value) => m_Integers[id] = value;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo { fullPathHash = m_StateHash };
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo();
         public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) =>
             new[] { new AnimatorClipInfo { clip = new AnimationClip { length = m_ClipLength } } };
     }
