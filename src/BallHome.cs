@@ -37,8 +37,8 @@ public class BallHome : MonoSingletone<BallHome>
     /// Fallback directions used when the aim is beyond 80 degrees to either side, so shots never
     /// run almost parallel to the home wall.
     /// </summary>
-    Vector3 angle15 = (Quaternion.Euler(0f, -10f, 0f) * new Vector3(1f, 0f, 0f)).normalized;
-    Vector3 angle165 = (Quaternion.Euler(0f, 10f, 0f) * new Vector3(-1f, 0f, 0f)).normalized;
+    Vector3 angle15 = (Quaternion.Euler(0f, -10f, 0f) * Vector3.right).normalized;
+    Vector3 angle165 = (Quaternion.Euler(0f, 10f, 0f) * Vector3.left).normalized;
 
     protected override void Awake()
     {
@@ -127,7 +127,7 @@ public class BallHome : MonoSingletone<BallHome>
         if (addedCnt != 0)
         {
             var fto = Instantiate(MonoSingletone<PrefabManager>.inst.pFloatingMsg).GetComponent<FloatingTextOverlay>();
-            fto.Regen("+ " + addedCnt.ToString(), FloatingTextOverlay.E_EndType.Destroy, 1f, MonoSingletone<GM>.inst.mainCam, pos, FloatingTextOverlay.E_AnimationType.Animation_A, new Vector2(0f, 0f));
+            fto.Regen("+ " + addedCnt.ToString(), FloatingTextOverlay.E_EndType.Destroy, 1f, MonoSingletone<GM>.inst.mainCam, pos, FloatingTextOverlay.E_AnimationType.Animation_A, Vector2.zero);
         }
     }
 

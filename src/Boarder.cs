@@ -39,7 +39,7 @@ public class Boarder : MonoSingletone<Boarder>
     public float BoardHeight { get; private set; }
     public float BoardHeightHalf { get; private set; }
 
-    Vector3 leftBottomPos = new(0f, 0f, 0f);
+    Vector3 leftBottomPos = Vector3.zero;
     public BoarderItem[,] boarderItems; // 게임 오브젝트
     public BoarderItem this[int row, int col]
     {

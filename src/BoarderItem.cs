@@ -67,7 +67,7 @@ public class BoarderItem : MonoBehaviour, IComparable<BoarderItem>
         {
             GameObject go = GameObject.Instantiate(PrefabManager.inst.pZombies[typeOrder]);
             go.transform.SetParent(transform);
-            go.transform.localPosition = new Vector3(0, 0, 0);
+            go.transform.localPosition = Vector3.zero;
             zc = go.GetComponent<ZombieController>();
             go.transform.rotation = Quaternion.Euler(-45, 180, 0);
         }
@@ -232,7 +232,7 @@ public class BoarderItem : MonoBehaviour, IComparable<BoarderItem>
     {
         FloatingTextOverlay FTO = GameObject.Instantiate(PrefabManager.inst.pFloatingMsg).GetComponent<FloatingTextOverlay>();
 
-        FTO.Regen(DM.strPlusOne, FloatingTextOverlay.E_EndType.Destroy, 1, GM.inst.mainCam, g.transform.position, FloatingTextOverlay.E_AnimationType.Animation_A, new Vector2(0, 0));
+        FTO.Regen(DM.strPlusOne, FloatingTextOverlay.E_EndType.Destroy, 1, GM.inst.mainCam, g.transform.position, FloatingTextOverlay.E_AnimationType.Animation_A, Vector2.zero);
         Destroy(g);
         SM.inst.PlaySfx_GetCoinOrBall();
         GM.inst.pInfo.coinCount++;

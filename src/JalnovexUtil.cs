@@ -8,7 +8,7 @@ public class JalnovexUtil
     /// </summary>
     public Vector4 GetWorldConner(Camera referenceCamera){
         Vector3 cal0, cal1;
-        cal0 = referenceCamera.ViewportToWorldPoint(new Vector3(.0f, 0.0f, 0.0f));
+        cal0 = referenceCamera.ViewportToWorldPoint(Vector3.zero);
         cal1 = referenceCamera.ViewportToWorldPoint(new Vector3(1f, 1f, 0.0f));
 
         //world
@@ -19,7 +19,7 @@ public class JalnovexUtil
     /// </summary>
     public Vector4 GetWorldConnerRect(Camera referenceCamera){
         Vector3 cal0, cal1;
-        cal0 = referenceCamera.ViewportToWorldPoint(new Vector3(.0f, 0.0f, 0.0f));
+        cal0 = referenceCamera.ViewportToWorldPoint(Vector3.zero);
         cal1 = referenceCamera.ViewportToWorldPoint(new Vector3(1f, 1f, 0.0f));
 
         //world
