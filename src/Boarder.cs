@@ -192,16 +192,16 @@ public class Boarder : MonoSingletone<Boarder>
     {
         moveItems.Clear();
         backItems.Clear();
-        var wtf = new WaitForSeconds(0.01f);
+        var wait = new WaitForSeconds(0.01f);
 
         // Every cell is cleared before any move starts; each item writes itself back through
         // MoveCompleteCallback when it arrives.
-        for (int zzz = 0; zzz < RowCnt; zzz++)
+        for (int row = 0; row < RowCnt; row++)
         {
             for (int i = 0; i < this.ColCnt; i++)
             {
-                var item = this.boarderItems[zzz, i];
-                boarderItems[zzz, i] = null;
+                var item = this.boarderItems[row, i];
+                boarderItems[row, i] = null;
                 if (item != null)
                 {
                     moveItems.Add(item);
@@ -218,7 +218,7 @@ public class Boarder : MonoSingletone<Boarder>
             {
                 Debug.Log("b = False");
             }
-            yield return wtf;
+            yield return wait;
         }
     }
 

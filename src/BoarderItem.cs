@@ -228,12 +228,12 @@ public class BoarderItem : MonoBehaviour, IComparable<BoarderItem>
     /// <summary>
     /// Adds one coin to the player total, refreshes the coin display and removes the coin object.
     /// </summary>
-    public void OnCoinArriveDest(GameObject g)
+    public void OnCoinArriveDest(GameObject coin)
     {
-        FloatingTextOverlay FTO = GameObject.Instantiate(PrefabManager.inst.pFloatingMsg).GetComponent<FloatingTextOverlay>();
+        FloatingTextOverlay fto = GameObject.Instantiate(PrefabManager.inst.pFloatingMsg).GetComponent<FloatingTextOverlay>();
 
-        FTO.Regen(DM.strPlusOne, FloatingTextOverlay.E_EndType.Destroy, 1, GM.inst.mainCam, g.transform.position, FloatingTextOverlay.E_AnimationType.Animation_A, Vector2.zero);
-        Destroy(g);
+        fto.Regen(DM.strPlusOne, FloatingTextOverlay.E_EndType.Destroy, 1, GM.inst.mainCam, coin.transform.position, FloatingTextOverlay.E_AnimationType.Animation_A, Vector2.zero);
+        Destroy(coin);
         SM.inst.PlaySfx_GetCoinOrBall();
         GM.inst.pInfo.coinCount++;
         Canvas_Coin.inst.UpdateCoin(GM.inst.pInfo.coinCount);

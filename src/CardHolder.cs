@@ -54,12 +54,12 @@ public class CardHolder : MonoBehaviour
     /// </summary>
     public void ReScaleToFitUnit(float unit)
     {
-        float v = unit* SPR_Up.sprite.pixelsPerUnit/ SPR_Up.sprite.texture.width;
+        float scale = unit* SPR_Up.sprite.pixelsPerUnit/ SPR_Up.sprite.texture.width;
 
-        SPR_Up.transform.localScale = new Vector3(v,v,v);
-        SPR_Mid.transform.localScale = new Vector3(v,v,v);
-        SPR_Down.transform.localScale = new Vector3(v,v,v);
-        SPR_HeighLight.transform.localScale = new Vector3(v,v,v);
+        SPR_Up.transform.localScale = new Vector3(scale,scale,scale);
+        SPR_Mid.transform.localScale = new Vector3(scale,scale,scale);
+        SPR_Down.transform.localScale = new Vector3(scale,scale,scale);
+        SPR_HeighLight.transform.localScale = new Vector3(scale,scale,scale);
         // The highlight is also given a random spin, added to its current rotation on every call.
         SPR_HeighLight.transform.rotation =  SPR_HeighLight.transform.rotation * Quaternion.Euler(0,0,UnityEngine.Random.Range(0,360));
     }

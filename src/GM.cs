@@ -159,8 +159,8 @@ public class GM : MonoSingletone<GM>
             // lookup. The frame counter is hidden only in this mode.
             lang = testLanguage;
 
-            JalnovexFrameCounter lfc = FindObjectOfType<JalnovexFrameCounter>();
-            if (lfc != null) lfc.gameObject.SetActive(false);
+            JalnovexFrameCounter frameCounter = FindObjectOfType<JalnovexFrameCounter>();
+            if (frameCounter != null) frameCounter.gameObject.SetActive(false);
         }
         else
         {

@@ -11,14 +11,14 @@ public class GloblText : MonoBehaviour
 
     private void Awake()
     {
-        Text v = GetComponent<Text>();
-        if (v == null)
+        Text text = GetComponent<Text>();
+        if (text == null)
         {
             return;
         }
 
         // The text is set once here, so a later change to GM.lang isn't shown. A key missing from
         // dic throws.
-        v.text = DataSheet<E_TextInfo, TextInfo>.dic[e_TextInfo].GetContent(GM.lang);
+        text.text = DataSheet<E_TextInfo, TextInfo>.dic[e_TextInfo].GetContent(GM.lang);
     }
 }

@@ -31,8 +31,8 @@ public class GooglePlayManager : MonoSingletone<GooglePlayManager>
         {
             // Default client configuration; the same init block is repeated in both leaderboard
             // coroutines.
-            PlayGamesClientConfiguration configration = new PlayGamesClientConfiguration.Builder().Build();
-            PlayGamesPlatform.InitializeInstance(configration);
+            PlayGamesClientConfiguration configuration = new PlayGamesClientConfiguration.Builder().Build();
+            PlayGamesPlatform.InitializeInstance(configuration);
 
             PlayGamesPlatform.DebugLogEnabled = true;
             PlayGamesPlatform.Activate();
@@ -64,8 +64,8 @@ public class GooglePlayManager : MonoSingletone<GooglePlayManager>
 
         if (PlayGamesPlatform.Instance == null)
         {
-            PlayGamesClientConfiguration configration = new PlayGamesClientConfiguration.Builder().Build();
-            PlayGamesPlatform.InitializeInstance(configration);
+            PlayGamesClientConfiguration configuration = new PlayGamesClientConfiguration.Builder().Build();
+            PlayGamesPlatform.InitializeInstance(configuration);
 
             PlayGamesPlatform.DebugLogEnabled = true;
             PlayGamesPlatform.Activate();
@@ -79,9 +79,9 @@ public class GooglePlayManager : MonoSingletone<GooglePlayManager>
             {
                 Debug.Log(Social.localUser.userName);
             }
-            PlayGamesPlatform.Instance.ReportScore(score, leaderBoardId, (bool b) =>
+            PlayGamesPlatform.Instance.ReportScore(score, leaderBoardId, (bool reported) =>
             {
-                if (b && SuccessCallback != null)
+                if (reported && SuccessCallback != null)
                 {
                     SuccessCallback();
                 }
@@ -95,9 +95,9 @@ public class GooglePlayManager : MonoSingletone<GooglePlayManager>
                 {
                     Debug.Log(Social.localUser.userName);
 
-                    PlayGamesPlatform.Instance.ReportScore(score, leaderBoardId, (bool b) =>
+                    PlayGamesPlatform.Instance.ReportScore(score, leaderBoardId, (bool reported) =>
                     {
-                        if (b && SuccessCallback != null)
+                        if (reported && SuccessCallback != null)
                         {
                             SuccessCallback();
                         }
@@ -124,8 +124,8 @@ public class GooglePlayManager : MonoSingletone<GooglePlayManager>
 
         if (PlayGamesPlatform.Instance == null)
         {
-            PlayGamesClientConfiguration configration = new PlayGamesClientConfiguration.Builder().Build();
-            PlayGamesPlatform.InitializeInstance(configration);
+            PlayGamesClientConfiguration configuration = new PlayGamesClientConfiguration.Builder().Build();
+            PlayGamesPlatform.InitializeInstance(configuration);
 
             PlayGamesPlatform.DebugLogEnabled = true;
             PlayGamesPlatform.Activate();

@@ -7,23 +7,23 @@ public class JalnovexUtil
     /// Returns world-space bottom-left and top-right as (minX, minY, maxX, maxY).
     /// </summary>
     public Vector4 GetWorldConner(Camera referenceCamera){
-        Vector3 cal0, cal1;
-        cal0 = referenceCamera.ViewportToWorldPoint(Vector3.zero);
-        cal1 = referenceCamera.ViewportToWorldPoint(new Vector3(1f, 1f, 0.0f));
+        Vector3 bottomLeft, topRight;
+        bottomLeft = referenceCamera.ViewportToWorldPoint(Vector3.zero);
+        topRight = referenceCamera.ViewportToWorldPoint(new Vector3(1f, 1f, 0.0f));
 
         //world
-        return new Vector4(cal0.x, cal0.y, cal1.x, cal1.y);
+        return new Vector4(bottomLeft.x, bottomLeft.y, topRight.x, topRight.y);
     }
     /// <summary>
     /// Same corners ordered top-left then bottom-right: (minX, maxY, maxX, minY).
     /// </summary>
     public Vector4 GetWorldConnerRect(Camera referenceCamera){
-        Vector3 cal0, cal1;
-        cal0 = referenceCamera.ViewportToWorldPoint(Vector3.zero);
-        cal1 = referenceCamera.ViewportToWorldPoint(new Vector3(1f, 1f, 0.0f));
+        Vector3 bottomLeft, topRight;
+        bottomLeft = referenceCamera.ViewportToWorldPoint(Vector3.zero);
+        topRight = referenceCamera.ViewportToWorldPoint(new Vector3(1f, 1f, 0.0f));
 
         //world
-        return new Vector4(cal0.x, cal1.y, cal1.x, cal0.y);
+        return new Vector4(bottomLeft.x, topRight.y, topRight.x, bottomLeft.y);
     }
 
 
@@ -50,9 +50,9 @@ public class JalnovexUtil
         var ray = refCamera.ScreenPointToRay(mouseScreenPos);
         // Distance along the ray to the plane y = targetHeight; a ray with zero y direction has no
         // such point.
-        float multi = (targetHeight - ray.origin.y) / ray.direction.y;
+        float distance = (targetHeight - ray.origin.y) / ray.direction.y;
         
-        return ray.GetPoint(multi);
+        return ray.GetPoint(distance);
     }
 
     /// <summary>
