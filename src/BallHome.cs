@@ -37,8 +37,8 @@ public class BallHome : MonoSingletone<BallHome>
     /// Fallback directions used when the aim is beyond 80 degrees to either side, so shots never
     /// run almost parallel to the home wall.
     /// </summary>
-    Vector3 angle15 = (Quaternion.Euler(0f, -10f, 0f) * Vector3.right).normalized;
-    Vector3 angle165 = (Quaternion.Euler(0f, 10f, 0f) * Vector3.left).normalized;
+    Vector3 angle10 = (Quaternion.Euler(0f, -10f, 0f) * Vector3.right).normalized;
+    Vector3 angle170 = (Quaternion.Euler(0f, 10f, 0f) * Vector3.left).normalized;
 
     protected override void Awake()
     {
@@ -235,21 +235,21 @@ public class BallHome : MonoSingletone<BallHome>
     /// <summary>
     /// 생성한 공들 delay 간격으로 발사
     /// </summary>
-    public void Shoot(float delay, Vector3 noramlizedDir)
+    public void Shoot(float delay, Vector3 normalizedDir)
     {
         if (IsReady())
         {
-            StartCoroutine(ShootCou(delay, noramlizedDir));
+            StartCoroutine(ShootCou(delay, normalizedDir));
         }
     }
-    System.Collections.IEnumerator ShootCou(float delay, Vector3 noramlizedDir)
+    System.Collections.IEnumerator ShootCou(float delay, Vector3 normalizedDir)
     {
         // Clearing the flag ball lets the first ball to return in this volley take its place.
         flagball = null;
         ballState = E_BallState.Flying;
         for (int i = 0; i < balls.Count; i++)
         {
-            balls[i].Shoot(noramlizedDir);
+            balls[i].Shoot(normalizedDir);
             BallShootCnt++;
             // The counter shows how many balls are still waiting to fire, e.g. 10 balls after the
             // 3rd shot gives 10-2-1 = 7.
@@ -285,9 +285,9 @@ public class BallHome : MonoSingletone<BallHome>
 
     private void UIPositionBallCount(Vector3 baseBallPosition)
     {
-        Vector3 pos = Canvas_BallCount.position;
-        pos.x = baseBallPosition.x;
-        Canvas_BallCount.position = pos;
+        Vector3 canvasPos = Canvas_BallCount.position;
+        canvasPos.x = baseBallPosition.x;
+        Canvas_BallCount.position = canvasPos;
     }
 
     private void UIDrawBallCount(int cnt)
@@ -325,15 +325,15 @@ public class BallHome : MonoSingletone<BallHome>
     public bool SightLineGetAvaliableDir(Vector3 startPos, Vector3 endPos, out Vector3 dir)
     {
         dir = (endPos - startPos).normalized;
-        // Angle is measured from forward around up; e.g. 85 degrees is corrected to angle15, and
-        // -85 degrees to angle165.
+        // Angle is measured from forward around up; e.g. 85 degrees is corrected to angle10, and
+        // -85 degrees to angle170.
         float angle = Vector3.SignedAngle(Vector3.forward, dir, Vector3.up);
         bool isCorrected = false;
         if (angle > 0)
         {
             if (angle > 80)
             {
-                dir = angle15;
+                dir = angle10;
                 isCorrected = true;
             }
         }
@@ -341,7 +341,7 @@ public class BallHome : MonoSingletone<BallHome>
         {
             if (angle < -80)
             {
-                dir = angle165;
+                dir = angle170;
                 isCorrected = true;
             }
         }

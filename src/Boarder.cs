@@ -8,10 +8,10 @@ public struct CoordInt
 {
     public int row;
     public int col;
-    public CoordInt(int x, int y)
+    public CoordInt(int row, int col)
     {
-        row = x;
-        col = y;
+        this.row = row;
+        this.col = col;
     }
 }
 

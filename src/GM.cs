@@ -552,11 +552,11 @@ public class GM : MonoSingletone<GM>
             // Only releases ahead of the ball home in z fire. A drag backwards cancels the shot.
             if (shotEnd.z > BallHome.pos.z)
             {
-                Vector3 pos;
-                MonoSingletone<BallHome>.inst.SightLineGetAvaliableDir(shotStart, shotEnd, out pos);
+                Vector3 dir;
+                MonoSingletone<BallHome>.inst.SightLineGetAvaliableDir(shotStart, shotEnd, out dir);
 
                 MonoSingletone<Canvas_InGame>.inst.HideShopButton();
-                MonoSingletone<BallHome>.inst.Shoot(0.08f, pos);
+                MonoSingletone<BallHome>.inst.Shoot(0.08f, dir);
             }
         }
 
